@@ -35,7 +35,9 @@ namespace Tellaren.Editor {
           if ( GUILayout.Button( "x", EditorStyles.miniButton ) ) {
             values.Remove( current );
             // Returning right after removal keeps the list from being indexed after it shrank; the
-            // open layout groups are left unbalanced for that frame.
+            // open layout groups are closed first.
+            GUILayout.EndHorizontal();
+            GUILayout.EndVertical();
             return;
           }
 

@@ -44,7 +44,10 @@ namespace Tellaren.Editor {
 
               if ( GUILayout.Button( "x", EditorStyles.miniButton, GUILayout.ExpandWidth( false ) ) ) {
                 values.Remove( current );
-                // Stops drawing after a removal so stale indices are not used this frame.
+                // Stops drawing after a removal so stale indices are not used this frame, closing
+                // the open layout groups first.
+                GUILayout.EndHorizontal();
+                GUILayout.EndHorizontal();
                 return;
               }
 
