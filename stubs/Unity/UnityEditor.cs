@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEditor API, not Unity: only the members src/ calls. Assets are the files
 // and folders below the current directory, taken as the Unity project's root.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -36,20 +37,22 @@ namespace UnityEditor {
   }
 
   public static class EditorGUI {
+    static readonly Stack<bool> changeChecks = new Stack<bool>();
+
     public static int indentLevel {
       get { return TextScreen.indent; }
       set { TextScreen.indent = value; }
     }
 
     public static void BeginChangeCheck() {
-      TextScreen.changeChecks.Push( GUI.changed );
+      changeChecks.Push( GUI.changed );
       GUI.changed = false;
     }
 
     /// <summary>Leaves GUI.changed set if it was set before the check began, so outer checks see it.</summary>
     public static bool EndChangeCheck() {
       var changed = GUI.changed;
-      GUI.changed |= TextScreen.changeChecks.Pop();
+      GUI.changed |= changeChecks.Pop();
       return changed;
     }
   }

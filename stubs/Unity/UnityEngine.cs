@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine API, not Unity: only the members src/ calls. Each frame is drawn
 // to the console as text, and the user's action for the frame comes in through Event.current.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine {
   public class Object {
@@ -19,11 +18,10 @@ namespace UnityEngine {
     public static GUIContent none = new GUIContent( string.Empty );
 
     public string text;
-    public Texture image;
 
+    /// <summary>The image is dropped: the text screen shows no art.</summary>
     public GUIContent( string text, Texture image = null ) {
       this.text = text;
-      this.image = image;
     }
   }
 
@@ -66,14 +64,12 @@ namespace UnityEngine {
   /// </summary>
   internal static class TextScreen {
     internal static int indent;
-    internal static readonly Stack<bool> changeChecks = new Stack<bool>();
     static int depth;
     static string line;
 
     internal static void NewFrame() {
       depth = 0;
       GUI.changed = false;
-      changeChecks.Clear();
     }
 
     internal static void Begin() {
