@@ -14,9 +14,9 @@ namespace Tellaren.Editor {
 
     public AssetTreeViewControl( params string[] extensions ) : this() {
       if ( extensions != null ) {
-        // Extensions are joined into one alternation pattern, e.g. "cs","dll" gives "cs|dll"; the
-        // match is unanchored, so any extension containing either text passes.
-        var regex = extensions.Aggregate( ( current, e ) => current + "|" + e );
+        // Extensions are joined into one alternation pattern, e.g. "cs","dll" gives "^\.(cs|dll)$"; the
+        // match is anchored, so only a file's whole extension passes.
+        var regex = "^\\.(" + extensions.Aggregate( ( current, e ) => current + "|" + e ) + ")$";
 
         foreach ( var file in Item.Files ) {
           file.Hide = !Regex.IsMatch( System.IO.Path.GetExtension( file.Path ) ?? string.Empty, regex, RegexOptions.IgnoreCase );

@@ -14,7 +14,7 @@ namespace Tellaren.Tests {
 
     public ControlTests() {
       foreach ( var file in new[] { "Scripts/Player.cs", "Scripts/Player.cs.meta", "Scripts/Editor/Tool.CS",
-                                    "Scripts/notes.txt", "Scripts.meta", "Plugins/Native/lib.dll", "Art/logo.png" } ) {
+                                    "Scripts/notes.csv", "Scripts.meta", "Plugins/Native/lib.dll", "Art/logo.png" } ) {
         var path = Path.Combine( project, "Assets", file );
         Directory.CreateDirectory( Path.GetDirectoryName( path ) );
         File.WriteAllText( path, string.Empty );
@@ -66,7 +66,7 @@ namespace Tellaren.Tests {
       var control = new AssetTreeViewControl( "cs" );
       Click( control.DrawLayout, @"(\d+)\[ \] \d+v Scripts$" );
 
-      Assert.True( Find( control, "Assets/Scripts/notes.txt" ).Checked );
+      Assert.True( Find( control, "Assets/Scripts/notes.csv" ).Checked );
       Assert.Equal( 2, control.Count );
       Assert.Equal( new[] { "Assets/Scripts/Editor/Tool.CS", "Assets/Scripts/Player.cs" },
                     control.Item.CheckedFiles.Select( f => f.Path ).OrderBy( p => p, StringComparer.Ordinal ) );
